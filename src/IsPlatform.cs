@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class IsPlatform : MonoBehaviour
+{
+    public RuntimePlatform platform;
+
+
+	/// <summary>
+	/// Hides this object unless the app runs on the chosen platform. Reactivating the object reruns
+	/// the check.
+	/// </summary>
+	void OnEnable () {
+        var b = Application.platform == platform;
+        gameObject.SetActive(b);
+
+    }
+	
+	
+}
