@@ -20,6 +20,10 @@ public class ProjectParameters : MonoBehaviour
 
     public string ios_AppID = string.Empty;
     public string cognitoIdentityPoolId = string.Empty;
+    /// <summary>
+    /// The backend's base URL; the function name is appended to it.
+    /// </summary>
+    public string ApiInvokeURL = "https://api.gamebackend.example/prod/";
 
     public int gems_watched_video = 20;
 	public int booster_creation_rate = 8;

@@ -17,7 +17,6 @@ public class ServerAssistant : MonoBehaviour
     /// </summary>
     public delegate void InvokeCallback(string error, string data);
 
-    private const string ApiInvokeURL = "https://api.gamebackend.example/prod/";
     private const string TAG = "GAMESERVER::";
 
     public static ServerAssistant main;
@@ -47,7 +46,7 @@ public class ServerAssistant : MonoBehaviour
             yield break;
     
         // The function name is appended to the base URL, for example "dynamodb" or "cognito".
-        string invokeURL = ApiInvokeURL + funcName;
+        string invokeURL = ProjectParameters.main.ApiInvokeURL + funcName;
         WWW www = POST(invokeURL, payload);
         yield return www;
         if (callback != null)

@@ -133,7 +133,7 @@ public class SocialAssistant : MonoBehaviour
 		if (FB.IsLoggedIn)
 		{
 			var page = UIAssistant.main.GetCurrentPage();
-			if (page != "TitleUI")
+			if (page != "Title")
 			{
 				UIAssistant.main.ShowPage("Loading");
 			}

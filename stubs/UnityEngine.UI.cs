@@ -1,0 +1,38 @@
+// Stand-in for Unity's UI (UnityEngine.UI) and events (UnityEngine.Events): the state that the
+// game's scripts set and the host prints; nothing is drawn.
+using System.Collections.Generic;
+using UnityEngine.Events;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    public class UnityEvent
+    {
+        List<UnityAction> listeners = new List<UnityAction>();
+        public void AddListener(UnityAction call) { listeners.Add(call); }
+        public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class Image : Behaviour
+    {
+        float fill = 1;
+        public Color color = Color.white;
+        public float fillAmount { get { return fill; } set { fill = System.Math.Clamp(value, 0, 1); } }
+    }
+
+    public class Slider : Behaviour
+    {
+        float v;
+        public float value { get { return v; } set { v = System.Math.Clamp(value, 0, 1); } }
+    }
+
+    public class Button : Behaviour
+    {
+        public bool interactable = true;
+        public UnityEvent onClick = new UnityEvent();
+    }
+}
