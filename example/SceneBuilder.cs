@@ -11,7 +11,7 @@ using UnityEngine.UI;
 
 public static class SceneBuilder
 {
-    static readonly string[] pageNames = { "GameUI", "Retry", "GameOver", "Gift", "RateUs", "Title", "MoreGames", "Fanpage",
+    static readonly string[] pageNames = { "GameUI", "Retry", "GameOver", "Gift", "RateUs", "Title", "MoreGames", "Fanpage", "FBPermission",
         "Loading", "LoadingSimple", "PermissionStorage", "CameraMode", "FailLogin" };
 
     /// <summary>Builds and loads the scene; the data folder holds the prefs and the screenshots.</summary>
@@ -19,6 +19,7 @@ public static class SceneBuilder
     {
         Engine.Reset();
         Application.persistentDataPath = dataPath;
+        System.IO.Directory.CreateDirectory(dataPath);
 
         var camera = new GameObject("Main Camera", typeof(Camera));
         camera.tag = "MainCamera";
@@ -159,7 +160,7 @@ public static class SceneBuilder
         Button("HelpShiftSupport", settings.transform, service.HelpShiftSupport);
         Button("FBLogin", settings.transform, social.FBLogin);
         Button("FBLogout", settings.transform, social.FBLogout);
-        Button("FBAllowPermission", settings.transform, social.FBAllowPermission);
+        Button("PublishPermission", settings.transform, () => ui.ShowPage("FBPermission"));
         Button("FBSendInvite", settings.transform, () => social.FBSendInvite(new List<string> { "friend_1", "friend_2" }));
         Button("DownloadUpdate", title, service.DownloadUpdate);
         Button("RateIt", title, service.RateIt);
@@ -174,6 +175,7 @@ public static class SceneBuilder
         Button("VisitFanpage", panels["Fanpage"], () => service.VisitFanpage(true));
         Button("VisitLater", panels["Fanpage"], service.VisitLater);
         Button("VisitNoThanks", panels["Fanpage"], service.VisitNoThanks);
+        Button("FBAllowPermission", panels["FBPermission"], social.FBAllowPermission);
         Label("Text", panels["Loading"], "loading", true);
         Label("Text", panels["LoadingSimple"], "loading", true);
         Label("Text", panels["PermissionStorage"], "permission_storage", true);

@@ -19,7 +19,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
         static void Write(Dictionary<string, string> prefs)
         {
-            Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllText(FilePath, JsonSerializer.Serialize(prefs));
         }
 
