@@ -45,9 +45,9 @@ public static class SceneBuilder
         wall.top.gameObject.tag = "Destory_Wall";
 
         var balls = new GameObject("Balls");
-        foreach (var x in new[] { -4.5f, -1.5f, 1.5f, 4.5f })
-            for (var y = 0; y < 10; y += 2)
-                Collider("Ball", balls.transform, x, y, 1.2f, 1.2f).tag = "Ball";
+        for (var x = 0; x < 6; x++)
+            for (var y = 0; y < 14; y++)
+                Collider("Ball", balls.transform, x * 2.4f - 6, y * 1.3f - 6, 1.2f, 1.2f).tag = "Ball";
 
         var prefabs = new GameObject("Prefabs");
         prefabs.SetActive(false);
@@ -139,7 +139,7 @@ public static class SceneBuilder
         Label("Best", title, "title_best", true, "b", "BestScore");
         effect.transGems = Label("Gems", title, "title_gems", true, "g", "CurrentGems").transform;
         var spawn = assistants.GetComponent<SpawnBallAssist>();
-        Button("Play", title, spawn.FullTime, spawn.GameRestartInit, () => ui.ShowPage("GameUI"));
+        Button("Play", title, () => { spawn.score = 0; spawn.bRewarded = false; }, spawn.FullTime, spawn.GameRestartInit, () => ui.ShowPage("GameUI"));
         var hourly = Button("HourlyBonus", title, () => ui.ShowPage("Gift"));
         hourly.AddComponent<HourlyBonus>().anim = Clips(hourly, "GiftBox_Idle", 1);
         hourly.GetComponent<HourlyBonus>().txtTimer = Label("Timer", hourly.transform, "gift_timer", true, "t", "NextHourlyBonusTimer").gameObject;
@@ -154,8 +154,10 @@ public static class SceneBuilder
         settings.GetComponent<Button>().onClick.AddListener(settings.AddComponent<SettingButton>().TouchSetting);
         var sound = Button("SoundToggle", settings.transform);
         sound.AddComponent<SoundOn>();
-        sound.GetComponent<SoundOn>().On = Ui("SoundIsOn", sound.transform);
-        sound.GetComponent<SoundOn>().Off = Ui("SoundIsOff", sound.transform);
+        sound.GetComponent<SoundOn>().On = Ui("SoundIsOn", sound.transform, typeof(TextMeshProUGUI));
+        sound.GetComponent<SoundOn>().Off = Ui("SoundIsOff", sound.transform, typeof(TextMeshProUGUI));
+        sound.GetComponent<SoundOn>().On.GetComponent<TextMeshProUGUI>().text = "SOUND ON";
+        sound.GetComponent<SoundOn>().Off.GetComponent<TextMeshProUGUI>().text = "SOUND OFF";
         sound.GetComponent<Button>().onClick.AddListener(sound.GetComponent<SoundOn>().Toggle);
         Button("HelpShiftSupport", settings.transform, service.HelpShiftSupport);
         Button("FBLogin", settings.transform, social.FBLogin);
@@ -167,8 +169,8 @@ public static class SceneBuilder
         Button("MoreGames", title, () => ui.ShowPage("MoreGames"));
         Button("Fanpage", title, () => ui.ShowPage("Fanpage"));
         Button("Quit", title, service.Quit);
-        Ui("PlayGamesLogo", title, typeof(IsPlatform)).GetComponent<IsPlatform>().platform = RuntimePlatform.Android;
-        Ui("GameCenterLogo", title, typeof(IsPlatform)).GetComponent<IsPlatform>().platform = RuntimePlatform.IPhonePlayer;
+        Ui("PlayGamesLogo", title, typeof(Image), typeof(IsPlatform)).GetComponent<IsPlatform>().platform = RuntimePlatform.Android;
+        Ui("GameCenterLogo", title, typeof(Image), typeof(IsPlatform)).GetComponent<IsPlatform>().platform = RuntimePlatform.IPhonePlayer;
 
         foreach (var name in new[] { "macaronpop", "jellyjellycrush2", "eggmania", "woojupop" })
             Button("MoreGames_" + name, panels["MoreGames"], () => service.ConnectMoreGame(name));

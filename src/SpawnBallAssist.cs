@@ -14,7 +14,6 @@ public class SpawnBallAssist : MonoBehaviour
     public float boosterLeftTime;
 
     float timeGauge = 1;
-    int hits;
     bool playing = true;
 
     void Awake()
@@ -50,9 +49,8 @@ public class SpawnBallAssist : MonoBehaviour
     public void CountHit()
     {
         score++;
-        hits++;
         timeGauge = Mathf.Min(1, timeGauge + ProjectParameters.main.addTime);
-        if (hits % ProjectParameters.main.booster_creation_rate == 0)
+        if (score % ProjectParameters.main.booster_creation_rate == 0)
             boosterLeftTime = ProjectParameters.main.booster_time;
     }
 

@@ -54,18 +54,18 @@ namespace UnityEngine
 
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
-            var request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
-            if (postData != null) request.Content = new ByteArrayContent(postData);
-            foreach (var h in headers)
-                if (h.Key == "Content-Type") { if (request.Content != null) request.Content.Headers.ContentType = MediaTypeHeaderValue.Parse(h.Value); }
-                else request.Headers.TryAddWithoutValidation(h.Key, h.Value);
-            Task.Run(() => Send(request));
+            Task.Run(() => Send(url, postData, headers));
         }
 
-        async Task Send(HttpRequestMessage request)
+        async Task Send(string url, byte[] postData, Dictionary<string, string> headers)
         {
             try
             {
+                var request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
+                if (postData != null) request.Content = new ByteArrayContent(postData);
+                foreach (var h in headers)
+                    if (h.Key == "Content-Type") { if (request.Content != null) request.Content.Headers.ContentType = MediaTypeHeaderValue.Parse(h.Value); }
+                    else request.Headers.TryAddWithoutValidation(h.Key, h.Value);
                 var response = await http.SendAsync(request);
                 text = await response.Content.ReadAsStringAsync();
                 if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;

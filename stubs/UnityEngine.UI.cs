@@ -11,7 +11,13 @@ namespace UnityEngine.Events
     {
         List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
+        /// <summary>An exception in one listener is printed and the others still run.</summary>
+        public void Invoke()
+        {
+            foreach (var l in listeners.ToArray())
+                try { l(); }
+                catch (System.Exception e) { System.Console.Error.WriteLine("exception in a listener: " + e); }
+        }
     }
 }
 

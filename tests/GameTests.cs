@@ -62,9 +62,9 @@ public class GameTests
     public void Round_CountsHitsThenEndsOnRetryWithTheNewBest()
     {
         Start();
-        Tap(135);
+        Tap(180);
         Assert.Equal("1", Text("Score"));
-        Assert.Equal(19, Balls);
+        Assert.Equal(83, Balls);
         Host.Run(4);
         Assert.InRange(Find("GameTimer").GetComponent<Slider>().value, 0.7f, 0.8f);
         Host.Run(17);
@@ -72,8 +72,8 @@ public class GameTests
         Assert.True(SpawnBallAssist.main.bHighScore);
         Assert.Equal(1, Profile.bestscore);
         Assert.Contains("play games: score 1 reported", output.ToString());
-        Tap(135);
-        Assert.Equal(19, Balls);
+        Tap(180);
+        Assert.Equal(83, Balls);
     }
 
     [Fact]
@@ -92,17 +92,17 @@ public class GameTests
     public void Firing_BulletBreaksOneBallAndEndsAtTheTopWall_BeamBreaksTheColumn()
     {
         Start();
-        Tap(285);
-        Assert.Equal(19, Balls);
+        Tap(300);
+        Assert.Equal(83, Balls);
         Assert.DoesNotContain(Engine.objects, go => go.name.StartsWith("Projectile") && go.activeInHierarchy);
-        Tap(700);
-        Assert.Equal(19, Balls);
+        Tap(715);
+        Assert.Equal(83, Balls);
         ControlAssistant.main.ChangeProjectile(3);
         Assert.True(Find("Laser") != null && Find("Bullet") == null);
-        Tap(285);
-        Assert.Equal(15, Balls);
+        Tap(420);
+        Assert.Equal(69, Balls);
         Assert.False(HyperbitBeamScript.busy);
-        Assert.Equal(5, SpawnBallAssist.main.score);
+        Assert.Equal(15, SpawnBallAssist.main.score);
     }
 
     [Fact]
@@ -147,8 +147,13 @@ public class GameTests
             Click("ShowRateUsOrTitle");
             Assert.Equal("Title", Page);
             Assert.Equal(i == 3, Find("CloseAd") != null);
-            UIAssistant.main.ShowPage("GameOver");
+            UIAssistant.main.ShowPage(i == 3 ? "Title" : "GameOver");
         }
+        Host.Run(0.5f);
+        Click("Play");
+        Assert.Equal((0, "GameUI"), (SpawnBallAssist.main.score, Page));
+        Host.Run(21);
+        Assert.Equal("Retry", Page);
     }
 
     [Fact]
@@ -331,7 +336,7 @@ public class GameTests
     public void Effects_TimeBubbleAtAHit_LackOfGemsPunchIsNotStacked()
     {
         Start();
-        Input.Tap(135, 640);
+        Input.Tap(180, 640);
         Host.Run(0.6f);
         Assert.Equal("+0.3", Text("Text"));
         Host.Run(1);
