@@ -1,7 +1,7 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing): the app store this build is made for.
 namespace UnityEngine.Purchasing
 {
-    public enum AppStore { NotSpecified, GooglePlay, AmazonAppStore }
+    public enum AppStore { GooglePlay, AmazonAppStore }
 
     public class StandardPurchasingModule
     {

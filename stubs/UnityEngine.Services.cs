@@ -137,8 +137,7 @@ namespace UnityEngine
     /// <summary>The Java side calls the C# method of the interface's method name.</summary>
     public class AndroidJavaProxy
     {
-        public readonly string javaInterface;
-        public AndroidJavaProxy(string javaInterface) { this.javaInterface = javaInterface; }
+        public AndroidJavaProxy(string javaInterface) { }
 
         public virtual AndroidJavaObject Invoke(string methodName, object[] args)
         {
