@@ -32,6 +32,8 @@ public class GameTests
 
     void Tap(float screenX) { Input.Tap(screenX, 640); Host.Run(1.5f); }
 
+    void ShowPage(string page) { UIAssistant.main.ShowPage(page); Host.Run(0.5f); }
+
     void Click(string name) { Assert.True(Host.Click(name), name); Host.Run(0.5f); }
 
     static GameObject Find(string name) { return Engine.objects.FirstOrDefault(go => go.activeInHierarchy && go.name == name); }
@@ -48,8 +50,7 @@ public class GameTests
         Start();
         var gift = DateTime.Now.AddHours(3);
         Profile.gems = 120; Profile.bestscore = 42; Profile.equip_w_id = 3; Profile.UnlockWID(3); Profile.hourly_reward = gift;
-        UIAssistant.main.ShowPage("Title");
-        Host.Run(0.5f);
+        ShowPage("Title");
         Click("Quit");
         Assert.True(Engine.quit);
         Start();
@@ -161,8 +162,7 @@ public class GameTests
     {
         Start();
         Profile.hourly_reward = DateTime.Now.AddSeconds(30);
-        UIAssistant.main.ShowPage("Title");
-        Host.Run(0.5f);
+        ShowPage("Title");
         Assert.False(Host.Click("HourlyBonus"));
         Assert.StartsWith("NEXT GIFT 00:00:", Text("Timer"));
         Profile.hourly_reward = DateTime.Now;
@@ -185,8 +185,7 @@ public class GameTests
     public void WatchVideo_GivesGemsOnlyForAFullVideo()
     {
         Start();
-        UIAssistant.main.ShowPage("Title");
-        Host.Run(0.5f);
+        ShowPage("Title");
         Click("GetGems");
         Click("CloseAd");
         Assert.Equal(0, Profile.gems);
@@ -201,8 +200,7 @@ public class GameTests
     public void Sound_TogglesBothChannelsAndIsRemembered()
     {
         Start();
-        UIAssistant.main.ShowPage("Title");
-        Host.Run(0.5f);
+        ShowPage("Title");
         Click("TouchSetting");
         Assert.Equal("ShowSettings", Find("TouchSetting").GetComponent<Animation>().clip);
         Click("SoundToggle");
@@ -218,8 +216,7 @@ public class GameTests
     public void Links_OpenTheStoreOfTheBuild_IgnoreUnknownGames()
     {
         Start();
-        UIAssistant.main.ShowPage("Title");
-        Host.Run(0.5f);
+        ShowPage("Title");
         Click("RateIt");
         Click("MoreGames");
         Click("MoreGames_eggmania");
@@ -238,8 +235,7 @@ public class GameTests
     {
         Start();
         Profile.bestscore = 33;
-        UIAssistant.main.ShowPage("Title");
-        Host.Run(0.5f);
+        ShowPage("Title");
         Click("ShowLeaderBoard");
         Click("ShowAchivements");
         var text = output.ToString();
@@ -258,8 +254,7 @@ public class GameTests
         Click("GotoAppSetting");
         Assert.Equal("CameraMode", Page);
         Assert.Contains("intent started: android.settings.APPLICATION_DETAILS_SETTINGS package:com.example.ballshooter", output.ToString());
-        UIAssistant.main.ShowPage("PermissionStorage");
-        Host.Run(0.5f);
+        ShowPage("PermissionStorage");
         Click("RequestStoragePermission");
         Host.Run(1);
         Assert.True(File.Exists(Path.Combine(dir, "ScreenShot.png")));
@@ -271,8 +266,7 @@ public class GameTests
     public void Facebook_LoginKeepsTheTitle_LogoutSavesGuest_InviteNeedsALogin()
     {
         Start();
-        UIAssistant.main.ShowPage("Title");
-        Host.Run(0.5f);
+        ShowPage("Title");
         Click("FBLogin");
         Assert.Equal("Title", Page);
         Assert.True(SocialAssistant.FBLoginCheckLocal());
@@ -324,8 +318,7 @@ public class GameTests
     {
         Start();
         Profile.bestscore = 12;
-        UIAssistant.main.ShowPage("Title");
-        Host.Run(0.5f);
+        ShowPage("Title");
         Assert.Equal("BEST 12", Text("Best"));
         Profile.gems = 7;
         UIAssistant.main.SetPanelRefresh("Title");
@@ -341,8 +334,7 @@ public class GameTests
         Assert.Equal("+0.3", Text("Text"));
         Host.Run(1);
         Assert.DoesNotContain(Engine.objects, go => go.name == "TimeBubble" && go.activeInHierarchy);
-        UIAssistant.main.ShowPage("Title");
-        Host.Run(0.5f);
+        ShowPage("Title");
         Host.Click("AlertLackGems");
         Host.Run(0.2f);
         var scale = Find("Gems").transform.localScale;
@@ -359,8 +351,7 @@ public class GameTests
         Assert.Equal(new Vector3(10, 0), Find("Right").transform.localPosition);
         Assert.Equal(new Vector3(-10, 0), Find("Left").transform.localPosition);
         Assert.Equal(15.6f, Find("Top").transform.localPosition.y, 3);
-        UIAssistant.main.ShowPage("Title");
-        Host.Run(0.5f);
+        ShowPage("Title");
         Assert.NotNull(Find("PlayGamesLogo"));
         Assert.Null(Find("GameCenterLogo"));
         Assert.False(UnityEngine.Debug.unityLogger.logEnabled);
