@@ -54,6 +54,7 @@ public class ServerAssistant : MonoBehaviour
             callback(www.error, www.text);
         }
         Debug.Log(TAG + "LambdaInvoke result = " + www.text);
+        www.Dispose();
     }
 
 	/// <summary>

@@ -7,8 +7,8 @@ using ValdeLix;
 public class UserProfileUtils
 {
 	/// <summary>
-	/// Stores the profile in device prefs; the hourly reward time is kept as DateTime.ToBinary text
-	/// so ReadProfileFromDevice can rebuild it with FromBinary.
+	/// Stores the profile in device prefs; the hourly reward and save times are kept as
+	/// DateTime.ToBinary text so ReadProfileFromDevice can rebuild them with FromBinary.
 	/// </summary>
 	public static void WriteProfileOnDevice(UserProfile profile)
 	{
@@ -21,8 +21,8 @@ public class UserProfileUtils
 		if (profile.unlockweapon.Count > 0)
 			ValdeLixPrefs.SetString("pf_ulock_wid", Facebook.MiniJSON.Json.Serialize(profile.unlockweapon));
 		
-		// lastSave is set on the object only; no "pf_last_save" key is written here.
 		profile.lastSave = DateTime.Now;
+		ValdeLixPrefs.SetString("pf_last_save", profile.lastSave.ToBinary().ToString());
 		ValdeLixPrefs.Save();		
 	}
 	/// <summary>

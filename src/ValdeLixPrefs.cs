@@ -48,7 +48,7 @@ public class ValdeLixPrefs {
         return retVal;
     }
 
-    public static void SetLong(string key, float value) {
+    public static void SetLong(string key, long value) {
         ObscuredPrefs.SetString(key, value.ToString());
     }
     public static long GetLong(string key, long defaultvalue = 0) {
@@ -59,7 +59,7 @@ public class ValdeLixPrefs {
         return retVal;
     }
 
-    public static void SetDecimal(string key, float value) {
+    public static void SetDecimal(string key, decimal value) {
         ObscuredPrefs.SetString(key, value.ToString());
     }
     public static decimal GetDecimal(string key, decimal defaultvalue = 0.0M) {

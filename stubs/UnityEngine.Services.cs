@@ -44,7 +44,7 @@ namespace UnityEngine
     }
 
     /// <summary>A GET, or a POST when there is post data; a coroutine that yields it waits until it is done.</summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         static HttpClient http = new HttpClient();
         volatile bool done;
@@ -73,6 +73,8 @@ namespace UnityEngine
             catch (Exception e) { error = e.Message; }
             done = true;
         }
+
+        public void Dispose() { }
     }
 
     public class AndroidJavaObject : IDisposable

@@ -57,6 +57,10 @@ public class GameTests
         Assert.Equal((120, 42, 3, gift), (Profile.gems, Profile.bestscore, Profile.equip_w_id, Profile.hourly_reward));
         Assert.True(Profile.unlockweapon["w_0"] && Profile.unlockweapon["w_3"]);
         Assert.NotNull(Find("Laser"));
+        Assert.InRange(Profile.lastSave, DateTime.Now.AddMinutes(-1), DateTime.Now);
+        ValdeLixPrefs.SetLong("long", 100000001);
+        ValdeLixPrefs.SetDecimal("decimal", 16777217);
+        Assert.Equal((100000001L, 16777217M), (ValdeLixPrefs.GetLong("long"), ValdeLixPrefs.GetDecimal("decimal")));
     }
 
     [Fact]

@@ -6,9 +6,9 @@ namespace HyperbitArsenal
 {
 
     /// <summary>
-    /// Each cycle spawns one copy, waits loopTimeLimit seconds, destroys it, then starts the next
-    /// cycle. Each extra PlayEffect call starts another parallel chain. A chain stops when this
-    /// object is disabled or destroyed.
+    /// Each cycle spawns one copy as a child of this object, waits loopTimeLimit seconds, destroys
+    /// it, then starts the next cycle. Each extra PlayEffect call starts another parallel chain. A
+    /// chain stops when this object is disabled or destroyed; its copy is hidden or destroyed with it.
     /// </summary>
     public class HyperbitLoopScript : MonoBehaviour
     {
@@ -36,7 +36,7 @@ namespace HyperbitArsenal
         IEnumerator EffectLoop()
         {
             //instantiate your object
-            GameObject effectPlayer = Instantiate(chosenEffect, transform.position, transform.rotation);
+            GameObject effectPlayer = Instantiate(chosenEffect, transform.position, transform.rotation, transform);
 
             //wait the seconds you select in the inspector to wait
             yield return new WaitForSeconds(loopTimeLimit);
