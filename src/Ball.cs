@@ -6,7 +6,7 @@ public class Ball : MonoBehaviour
     /// The ball breaks and the round counts the hit; a projectile weapon breaks with it, the beam
     /// goes on.
     /// </summary>
-    public static void CollistionEvent(GameObject weapon, GameObject ball, bool bDestroyWeapon)
+    public static void CollisionEvent(GameObject weapon, GameObject ball, bool bDestroyWeapon)
     {
         SpawnBallAssist.main.CountHit();
         TimeBubble.Bubbling(ProjectParameters.main.addTime, ball.transform);

@@ -114,7 +114,7 @@ public class DinaLabel : MonoBehaviour, INeedLocalization {
         return localized ? LocalizationAssistant.main[key] : text;
     }
 
-    public List<string> RequriedLocalizationKeys() {
+    public List<string> RequiredLocalizationKeys() {
         var l = new List<string>();
         return l;
     }

@@ -27,7 +27,7 @@ public class HyperbitBeamScript : MonoBehaviour
     /// Destroy only takes effect at the end of the frame. This flag makes later Updates return
     /// before they touch the beam again.
     /// </summary>
-    bool detroying = false;
+    bool destroying = false;
     /// <summary>
     /// Static, so every beam shares it. The most recent Start or OnDestroy of any instance sets its
     /// value.
@@ -73,7 +73,7 @@ public class HyperbitBeamScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (detroying)
+        if (destroying)
             return;
 
         // Rises about 30 units per second, smoothed against frame spikes.
@@ -98,12 +98,12 @@ public class HyperbitBeamScript : MonoBehaviour
             {
                 case "Destory_Wall":
                     Destroy(this.gameObject);
-                    detroying = true;
+                    destroying = true;
                     break;
 
                 case "Ball":
                     // This runs every frame the ball stays in the ray, not once per contact.
-                    Ball.CollistionEvent(gameObject, hitInfo.collider.gameObject,false); 
+                    Ball.CollisionEvent(gameObject, hitInfo.collider.gameObject,false); 
                     break;
             }
            

@@ -5,5 +5,5 @@ using UnityEngine;
 /// Implemented by components that report which localization keys they read.
 /// </summary>
 public interface INeedLocalization {
-    List<string> RequriedLocalizationKeys();
+    List<string> RequiredLocalizationKeys();
 }

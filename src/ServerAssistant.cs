@@ -42,7 +42,7 @@ public class ServerAssistant : MonoBehaviour
     /// </summary>
     private IEnumerator LambdaInvoke(string funcName, string payload, InvokeCallback callback)
     {
-        if (!ValdeLix.Utils.Utils.IsNetwrokAvailable())
+        if (!ValdeLix.Utils.Utils.IsNetworkAvailable())
             yield break;
     
         // The function name is appended to the base URL, for example "dynamodb" or "cognito".

@@ -41,8 +41,8 @@ public class ServiceAssistant : MonoBehaviour
 
 	private string ScreenshotName = "ScreenShot";
 	
-	private readonly string keyGameCetnerProcess = "GameCetnerProcess";
-    private readonly string keyGameCetnerLogined = "GameCetnerLogined";
+	private readonly string keyGameCenterProcess = "GameCetnerProcess";
+    private readonly string keyGameCenterLogined = "GameCetnerLogined";
 
     private void Awake()
     {
@@ -387,21 +387,21 @@ public class ServiceAssistant : MonoBehaviour
 
 	bool IsGameCenterLoginProcess()
 	{
-		return ValdeLixPrefs.GetBool(keyGameCetnerProcess);
+		return ValdeLixPrefs.GetBool(keyGameCenterProcess);
 	}
 
 	void SetGameCenterLoginProcess(bool value)
 	{
-		ValdeLixPrefs.SetBool(keyGameCetnerProcess, value);
+		ValdeLixPrefs.SetBool(keyGameCenterProcess, value);
 	}
     
 	bool IsAutoGameCenterLogin()
 	{
-		return ValdeLixPrefs.GetBool(keyGameCetnerLogined);
+		return ValdeLixPrefs.GetBool(keyGameCenterLogined);
 	}
 
 	void SetAutoGameCenterLogin(bool value)
 	{
-		ValdeLixPrefs.SetBool(keyGameCetnerLogined, value);
+		ValdeLixPrefs.SetBool(keyGameCenterLogined, value);
 	}
 }

@@ -55,21 +55,21 @@ public class TimeBubble : MonoBehaviour
 
     public static void Bubbling(float score, Transform trans, int id)
     {
-        TimeBubble retVal = ContentAssistant.main.GetItem<TimeBubble>("TimeBubble", trans.position);
-        retVal.transform.SetParent(UIEffect.main.transform);
+        TimeBubble bubble = ContentAssistant.main.GetItem<TimeBubble>("TimeBubble", trans.position);
+        bubble.transform.SetParent(UIEffect.main.transform);
         // Reset the scale after reparenting under UIEffect, so the bubble keeps unit size.
-        retVal.transform.localScale = Vector3.one;
-        retVal.score = score;
-        retVal.colorID = id;
+        bubble.transform.localScale = Vector3.one;
+        bubble.score = score;
+        bubble.colorID = id;
     }
     /// <summary>
     /// This overload leaves colorID untouched, so the bubble keeps its existing id.
     /// </summary>
     public static void Bubbling(float score, Transform trans)
     {
-        TimeBubble retVal = ContentAssistant.main.GetItem<TimeBubble>("TimeBubble", trans.position);
-        retVal.transform.SetParent(UIEffect.main.transform);
-        retVal.transform.localScale = Vector3.one;
-        retVal.score = score;
+        TimeBubble bubble = ContentAssistant.main.GetItem<TimeBubble>("TimeBubble", trans.position);
+        bubble.transform.SetParent(UIEffect.main.transform);
+        bubble.transform.localScale = Vector3.one;
+        bubble.score = score;
     }
 }

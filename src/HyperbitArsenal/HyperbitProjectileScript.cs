@@ -15,7 +15,7 @@ namespace HyperbitArsenal
             switch (other.tag)
             {
                 case "Ball":
-                    Ball.CollistionEvent(gameObject, other.gameObject, true);
+                    Ball.CollisionEvent(gameObject, other.gameObject, true);
                     break;
 
                 case "Destory_Wall":

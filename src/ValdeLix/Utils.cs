@@ -6,7 +6,7 @@ namespace ValdeLix.Utils
 {
     public class Utils
     {
-        public static bool IsNetwrokAvailable()
+        public static bool IsNetworkAvailable()
         {
             return Application.internetReachability != NetworkReachability.NotReachable;
         }
