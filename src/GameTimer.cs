@@ -6,9 +6,9 @@ public class GameTimer : MonoBehaviour
     Slider slider;
     public Image fillImg;
     /// <summary>
-    /// An alpha of 0.5019608 equals 128/255. The warning colors reuse it, so only the hue flashes.
+    /// The warning colors reuse this alpha, so only the hue flashes.
     /// </summary>
-    Color defaultColor = new Color(199/255f, 48/255f, 205/255f, 0.5019608f);
+    Color defaultColor = new Color(199/255f, 48/255f, 205/255f, 128/255f);
 
     void Awake()
     {
@@ -22,7 +22,7 @@ public class GameTimer : MonoBehaviour
         // Below 40% of the time gauge, the fill flashes a random color every frame.
         if(slider.value < 0.4f)
         {
-            fillImg.color = new Color(Random.Range(0f, 1f), Random.Range(0f, 1f), Random.Range(0f, 1f), 0.5019608f);
+            fillImg.color = new Color(Random.Range(0f, 1f), Random.Range(0f, 1f), Random.Range(0f, 1f), defaultColor.a);
         }
         else if(fillImg.color != defaultColor)
         {

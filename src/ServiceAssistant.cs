@@ -79,7 +79,7 @@ public class ServiceAssistant : MonoBehaviour
 		}
 
 		// The rate prompt shows at most once per session, only after a new high score above 50.
-		if ((SpawnBallAssist.main.bHighScore && !rate_it_showed) && ProfileAssistant.main.local_profile.bestscore > 50)
+		if (SpawnBallAssist.main.bHighScore && !rate_it_showed && ProfileAssistant.main.local_profile.bestscore > 50)
 		{
 			rate_it_showed = true;
 			UIAssistant.main.ShowPage("RateUs");
@@ -280,7 +280,7 @@ public class ServiceAssistant : MonoBehaviour
 
 	public void RequestStoragePermission()
 	{
-		AndroidPermissionsManager.RequestPermission(new string[] { "android.permission.READ_EXTERNAL_STORAGE" },
+		AndroidPermissionsManager.RequestPermission(new string[] { AndroidPermissionsManager.STORAGE_PERMISSION },
 		  new AndroidPermissionCallback(
 			granted => {
 				TakeScreenShot();
@@ -295,7 +295,7 @@ public class ServiceAssistant : MonoBehaviour
 	public void TakeScreenShot()
 	{
 		// Without the storage permission a permission page is shown and no shot is taken.
-		if (!AndroidPermissionsManager.CheckPermissions("android.permission.READ_EXTERNAL_STORAGE"))
+		if (!AndroidPermissionsManager.CheckPermissions(AndroidPermissionsManager.STORAGE_PERMISSION))
 		{
 			UIAssistant.main.ShowPage("PermissionStorage");
 			return;
