@@ -100,12 +100,11 @@ public class DinaLabel : MonoBehaviour, INeedLocalization {
 
     private void UpdateLabel() {
         var t = GetText();
-        var ms = masks;
-        for (var i = 0; i < ms.Count; i++) {
+        for (var i = 0; i < masks.Count; i++) {
             // Replaces "{key}" with the word registered under value. For example, key "s" with
             // value "CurrentScore" turns "{s}" into the score. An unregistered value throws
             // KeyNotFoundException.
-            t = t.Replace("{" + ms[i].key + "}",  (words[ms[i].value])());
+            t = t.Replace("{" + masks[i].key + "}", words[masks[i].value]());
         }
         label.text = t;
     }
@@ -115,8 +114,7 @@ public class DinaLabel : MonoBehaviour, INeedLocalization {
     }
 
     public List<string> RequiredLocalizationKeys() {
-        var l = new List<string>();
-        return l;
+        return new List<string>();
     }
 
 }

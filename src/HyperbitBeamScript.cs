@@ -129,7 +129,7 @@ public class HyperbitBeamScript : MonoBehaviour
         float distance = Vector3.Distance(start, end); //distance from start to end
         // Keeps texel density fixed. With a distance of 9 and a textureLengthScale of 3, the
         // texture tiles 3 times.
-        line.sharedMaterial.mainTextureScale = new Vector2(distance / textureLengthScale, 1); ;
+        line.sharedMaterial.mainTextureScale = new Vector2(distance / textureLengthScale, 1);
         // This edits the shared material asset, so every renderer using it scrolls too, and the
         // offset keeps growing.
         line.sharedMaterial.mainTextureOffset -= new Vector2(Time.deltaTime * textureScrollSpeed, 0); //moving starting point along to do scrolling

@@ -10,8 +10,7 @@ public class InitWall : MonoBehaviour {
 
     private void Awake() {
 
-        var rect = new Vector2(Screen.width, Screen.height);
-        screen = Camera.main.ScreenToWorldPoint(rect);
+        screen = Camera.main.ScreenToWorldPoint(new Vector2(Screen.width, Screen.height));
 
         // Places the walls margin (2.8) world units beyond the top-right screen corner. The left
         // wall mirrors the right one around x = 0.

@@ -10,8 +10,7 @@ public class IsPlatform : MonoBehaviour
 	/// the check.
 	/// </summary>
 	void OnEnable () {
-        var b = Application.platform == platform;
-        gameObject.SetActive(b);
+        gameObject.SetActive(Application.platform == platform);
 
     }
 	

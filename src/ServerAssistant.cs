@@ -217,15 +217,12 @@ public class ServerAssistant : MonoBehaviour
 
 	public WWW GET(string url)
 	{
-		WWW www = new WWW(url, null, baseHeaders);
-		return www;
+		return new WWW(url, null, baseHeaders);
 	}
 
 	public WWW POST(string url, string post)
 	{
 		// The body is sent as UTF-8 bytes; passing post data makes WWW send a POST.
-		byte[] pData = Encoding.UTF8.GetBytes(post);
-		WWW www = new WWW(url, pData, baseHeaders);
-		return www;
+		return new WWW(url, Encoding.UTF8.GetBytes(post), baseHeaders);
 	}
 }
